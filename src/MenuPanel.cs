@@ -1,0 +1,9 @@
+using UnityEngine.UI;
+
+/// <summary>
+/// 菜单面板
+/// </summary>
+public class MenuPanel : PanelBase<MenuPanel>
+{
+    public Text txtPlayerCoins;
+}

@@ -1,0 +1,139 @@
+using System;
+using System.IO;
+using ChartboostSDK;
+using GoogleMobileAds.Api;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test plays the scene that the example builds, from a fresh start, and reads what the console shows.
+/// </summary>
+public class AdsTests : IDisposable
+{
+    private readonly TextWriter console = Console.Out;
+    private readonly StringWriter output = new StringWriter();
+    private readonly (ManagerAds Manager, GoogleAds Google, UnityAds Unity, ChartboostAds Chartboost) scene = Program.BuildScene("com.example.game");
+
+    public AdsTests()
+    {
+        Console.SetOut(output);
+    }
+
+    public void Dispose()
+    {
+        PlayerLoop.ExitPlayMode();
+        Console.SetOut(console);
+    }
+
+    private static void Frame() => PlayerLoop.RunFrame(Program.FrameLength);
+
+    /// <summary>
+    /// What the console showed since the last call.
+    /// </summary>
+    private string Shown()
+    {
+        var shown = output.ToString();
+        output.GetStringBuilder().Clear();
+        return shown;
+    }
+
+    /// <summary>
+    /// The one ad that the console showed since the last call.
+    /// </summary>
+    private string AdShown() => Assert.Single(Shown().Split('\n'), line => line.Contains(" shown")).Trim();
+
+    [Fact]
+    public void StartUpInitialisesEachNetworkOnce()
+    {
+        Frame();
+        var second = Program.BuildScene("com.example.game");
+        Frame();
+
+        Assert.True(scene.Unity.IsInitialized());
+        Assert.True(scene.Chartboost.IsInitialized);
+        Assert.Same(scene.Manager, ManagerAds.Instance);
+        Assert.True(second.Manager == null);
+        Assert.Equal(3, Shown().Split("initialised").Length - 1);
+    }
+
+    [Fact]
+    public void FirstFrameLoadsEveryAd()
+    {
+        Frame();
+
+        Assert.True(scene.Google.IsBannerCanUse);
+        Assert.True(scene.Google.IsInterstitialCanUse);
+        Assert.True(scene.Google.IsRewardBasedVideoCanUse);
+        Assert.True(scene.Chartboost.IsInterstitialCanUse);
+        Assert.True(scene.Chartboost.IsRewardBasedVideoCanUse);
+    }
+
+    [Fact]
+    public void FailedLoadIsAskedForAgainAtTheNextPass()
+    {
+        MobileAds.NoFill = true;
+        Chartboost.NoFill = true;
+        Frame();
+        MobileAds.NoFill = false;
+        Chartboost.NoFill = false;
+        Program.Wait(29.9f);
+
+        Assert.False(scene.Google.IsInterstitialCanUse || scene.Google.IsInterstitialBusy);
+        Assert.False(scene.Chartboost.IsInterstitialCanUse || scene.Chartboost.IsInterstitialBusy);
+        Program.Wait(0.2f);
+        Assert.True(scene.Google.IsInterstitialCanUse);
+        Assert.True(scene.Chartboost.IsInterstitialCanUse);
+    }
+
+    [Fact]
+    public void DestroyedBannerIsNotShownUntilReloaded()
+    {
+        Frame();
+        scene.Manager.ShowBanner();
+        Assert.Equal("Google banner shown", AdShown());
+
+        scene.Manager.DestroyBanner();
+        scene.Manager.ShowBanner();
+        Assert.DoesNotContain(" shown", Shown());
+
+        Program.Wait(30);
+        scene.Manager.ShowBanner();
+        Assert.Equal("Google banner shown", AdShown());
+    }
+
+    [Fact]
+    public void InterstitialIsGoogleFirstThenUnity()
+    {
+        Frame();
+        scene.Manager.ShowInterstitial();
+        Assert.Equal("Google interstitial shown", AdShown());
+
+        scene.Manager.ShowInterstitial();
+        Assert.Equal("Unity ad shown: video", AdShown());
+    }
+
+    [Fact]
+    public void InterstitialIsChartboostWhenGoogleIsSpentAndUnityNotReady()
+    {
+        Advertisement.isSupported = false;
+        Frame();
+        scene.Manager.ShowInterstitial();
+        Assert.Equal("Google interstitial shown", AdShown());
+
+        scene.Manager.ShowInterstitial();
+        Assert.Equal("Chartboost interstitial shown", AdShown());
+        Assert.False(scene.Chartboost.IsInterstitialCanUse);
+    }
+
+    [Fact]
+    public void RateGameOpensTheStorePageOfThePackage()
+    {
+        Frame();
+        scene.Manager.RateGame();
+
+        Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.game", Shown());
+    }
+}
