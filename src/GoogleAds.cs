@@ -184,6 +184,27 @@ public class GoogleAds : MonoBehaviour
     /// </summary>
     public void RequestNativeExpressAdView()
     {
+        if (IsNativeExpressBusy)
+        {
+            return;
+        }
+        IsNativeExpressBusy = true;
+        if (nativeExpressAdView != null)
+        {
+            DestroyNativeExpressAdView();
+        }
+        //创建原生广告类
+        nativeExpressAdView = new NativeExpressAdView(NativeExpressAdID, new AdSize(320, 150), NativeExpressShowPosition);
+
+        //绑定事件
+        nativeExpressAdView.OnAdLoaded += HandleNativeExpressAdLoaded;
+        nativeExpressAdView.OnAdFailedToLoad += HandleNativeExpresseAdFailedToLoad;
+        nativeExpressAdView.OnAdOpening += HandleNativeExpressAdOpened;
+        nativeExpressAdView.OnAdClosed += HandleNativeExpressAdClosed;
+        nativeExpressAdView.OnAdLeavingApplication += HandleNativeExpressAdLeftApplication;
+
+        //请求广告
+        nativeExpressAdView.LoadAd(CreateAdRequest());
     }
     #endregion
 
@@ -251,8 +272,6 @@ public class GoogleAds : MonoBehaviour
     /// </summary>
     public void ShowNativeExpressAdView()
     {
-        // nativeExpressAdView is never assigned in this class, so this call and
-        // DestroyNativeExpressAdView need an existing view.
         nativeExpressAdView.Show();
     }
     #endregion
@@ -478,8 +497,6 @@ public class GoogleAds : MonoBehaviour
     /// <param name="args"></param>
 	public void HandleNativeExpressAdLoaded(object sender, EventArgs args)
     {
-        // These handlers are not bound anywhere in this class, so the native flags change only
-        // through DestroyNativeExpressAdView.
         IsNativeExpressCanUse = true;
         IsNativeExpressBusy = false;
         nativeExpressAdView.Hide();

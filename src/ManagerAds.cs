@@ -69,6 +69,11 @@ public class ManagerAds : MonoBehaviour
             {
                 googleAds.RequestRewardBasedVideo();
             }
+            //谷歌原生广告检测
+            if (!googleAds.IsNativeExpressCanUse && !googleAds.IsNativeExpressBusy)
+            {
+                googleAds.RequestNativeExpressAdView();
+            }
 
             //unity广告检测
             if (unityAds.IsInitialized())

@@ -105,6 +105,24 @@ public class AdsTests : IDisposable
     }
 
     [Fact]
+    public void NativeAdIsShownDestroyedAndLoadedAgain()
+    {
+        Frame();
+        Assert.True(scene.Google.IsNativeExpressCanUse);
+        Assert.DoesNotContain(" shown", Shown());
+
+        scene.Manager.ShowNativeExpressAdView();
+        Assert.Equal("Google native ad shown", AdShown());
+
+        scene.Manager.DestroyNativeExpressAdView();
+        Assert.False(scene.Google.IsNativeExpressCanUse);
+        Assert.Contains("Google native ad destroyed", Shown());
+
+        Program.Wait(30);
+        Assert.True(scene.Google.IsNativeExpressCanUse);
+    }
+
+    [Fact]
     public void InterstitialIsGoogleFirstThenUnity()
     {
         Frame();
