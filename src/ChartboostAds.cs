@@ -84,6 +84,14 @@ public class ChartboostAds : MonoBehaviour
         //缓存激励广告
         Chartboost.cacheRewardedVideo(CBLocation.Default);
     }
+
+    /// <summary>
+    /// 显示激励广告
+    /// </summary>
+    public void ShowRewardBasedVideo()
+    {
+        Chartboost.showRewardedVideo(CBLocation.Default);
+    }
     #endregion
 
     #region 插页广告

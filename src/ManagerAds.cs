@@ -204,13 +204,6 @@ public class ManagerAds : MonoBehaviour
             googleAds.ShowRewardBasedVideo();
             return;
         }
-        //3Chartboost广告
-        if (chartboostAds.IsRewardBasedVideoCanUse)
-        {
-            // There is no return after this branch, so a Unity rewarded video can also be shown in
-            // the same call.
-            chartboostAds.RequestRewardBasedVideo();
-        }
         //2unity广告
         if (unityAds.IsReadyRewardBasedVideo())
         {
@@ -218,6 +211,11 @@ public class ManagerAds : MonoBehaviour
             // result is Finished.
             unityAds.RequestRewardBasedVideo();
             return;
+        }
+        //3Chartboost广告
+        if (chartboostAds.IsRewardBasedVideoCanUse)
+        {
+            chartboostAds.ShowRewardBasedVideo();
         }
     }
     #endregion

@@ -46,6 +46,14 @@ namespace ChartboostSDK
             didDismissInterstitial?.Invoke(location);
         }
 
+        public static void showRewardedVideo(CBLocation location)
+        {
+            Console.WriteLine("Chartboost rewarded video shown");
+            didDisplayRewardedVideo?.Invoke(location);
+            didCompleteRewardedVideo?.Invoke(location, 1);
+            didDismissRewardedVideo?.Invoke(location);
+        }
+
         private static void Cache(CBLocation location, Action<CBLocation> cached, Action<CBLocation, CBImpressionError> failed)
         {
             if (NoFill)

@@ -147,6 +147,53 @@ public class AdsTests : IDisposable
     }
 
     [Fact]
+    public void GoogleRewardedVideoAddsCoinsToEveryPanel()
+    {
+        Frame();
+        int coins = PlayerProxy.Instance.Coins + 200;
+        scene.Manager.ShowRewardBasedVideo();
+
+        Assert.Equal("Google rewarded video shown", AdShown());
+        Assert.Equal(coins, PlayerProxy.Instance.Coins);
+        Assert.Equal(coins.ToString(), WeaponPanel.Instance.txtPlayerCoins.text);
+        Assert.Equal(coins.ToString(), MenuPanel.Instance.txtPlayerCoins.text);
+        Assert.Equal(coins.ToString(), LevelPanel.Instance.txtPlayerCoins.text);
+    }
+
+    [Fact]
+    public void UnityRewardedVideoComesNextAndGrantsCoinsOnlyWhenFinished()
+    {
+        Frame();
+        scene.Manager.ShowRewardBasedVideo();
+        Shown();
+        int coins = PlayerProxy.Instance.Coins;
+
+        Advertisement.Result = ShowResult.Skipped;
+        scene.Manager.ShowRewardBasedVideo();
+        Assert.Equal("Unity ad shown: rewardedVideo", AdShown());
+        Assert.Equal(coins, PlayerProxy.Instance.Coins);
+
+        Advertisement.Result = ShowResult.Finished;
+        scene.Manager.ShowRewardBasedVideo();
+        Assert.Equal("Unity ad shown: rewardedVideo", AdShown());
+        Assert.Equal(coins + 200, PlayerProxy.Instance.Coins);
+    }
+
+    [Fact]
+    public void ChartboostRewardedVideoIsShownWhenGoogleIsSpentAndUnityNotReady()
+    {
+        Advertisement.isSupported = false;
+        Frame();
+        scene.Manager.ShowRewardBasedVideo();
+        Shown();
+        int coins = PlayerProxy.Instance.Coins;
+
+        scene.Manager.ShowRewardBasedVideo();
+        Assert.Equal("Chartboost rewarded video shown", AdShown());
+        Assert.Equal(coins + 200, PlayerProxy.Instance.Coins);
+    }
+
+    [Fact]
     public void RateGameOpensTheStorePageOfThePackage()
     {
         Frame();
