@@ -73,6 +73,7 @@ public static class Program
         Console.WriteLine("WeaponPanel coins: " + WeaponPanel.Instance.txtPlayerCoins.text);
         Console.WriteLine("MenuPanel coins: " + MenuPanel.Instance.txtPlayerCoins.text);
         Console.WriteLine("LevelPanel coins: " + LevelPanel.Instance.txtPlayerCoins.text);
+        Console.WriteLine("GUI: " + string.Join(" | ", GUILayout.Drawn));
     }
 
     private static void Serialize(object target, string field, object value)

@@ -61,7 +61,10 @@ public class GoogleAds : MonoBehaviour
     private static string outputMessage = string.Empty;
     public void OnGUI()
     {
-
+        GUILayout.Label(outputMessage);
+        float msec = deltaTime * 1000.0f;
+        float fps = 1.0f / deltaTime;
+        GUILayout.Label(string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps));
     }
 
     #region 功能模块

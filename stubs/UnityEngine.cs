@@ -82,6 +82,16 @@ namespace UnityEngine
         public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
     }
 
+    public static class GUILayout
+    {
+        /// <summary>
+        /// What the last frame drew.
+        /// </summary>
+        public static readonly List<string> Drawn = new List<string>();
+
+        public static void Label(string text) => Drawn.Add(text);
+    }
+
     public class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header) { }
@@ -111,7 +121,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Runs one frame of the given length: Awake then Start of the components added since the last
-        /// frame, Update, the coroutines that are due, and those waiting for the end of the frame.
+        /// frame, Update, the coroutines that are due, OnGUI, and the coroutines waiting for the end of the frame.
         /// </summary>
         public static void RunFrame(float seconds)
         {
@@ -132,6 +142,8 @@ namespace UnityEngine
                     Step(routine);
                 }
             }
+            GUILayout.Drawn.Clear();
+            Array.ForEach(live.ToArray(), component => Send(component, "OnGUI"));
             foreach (var routine in routines.ToArray())
             {
                 if (routine.wait is WaitForEndOfFrame)
@@ -152,6 +164,7 @@ namespace UnityEngine
             live.Clear();
             added.Clear();
             routines.Clear();
+            GUILayout.Drawn.Clear();
             time = 0;
             frame = 0;
             MobileAds.Reset();

@@ -194,6 +194,15 @@ public class AdsTests : IDisposable
     }
 
     [Fact]
+    public void GuiShowsTheOutputMessageAndTheFrameTime()
+    {
+        GoogleAds.OutputMessage = "test message";
+        Program.Wait(2);
+
+        Assert.Equal(new[] { "test message", "16.7 ms (60 fps)" }, GUILayout.Drawn);
+    }
+
+    [Fact]
     public void RateGameOpensTheStorePageOfThePackage()
     {
         Frame();
