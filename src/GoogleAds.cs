@@ -123,15 +123,14 @@ public class GoogleAds : MonoBehaviour
         {
             return;
         }
-        // Set before DestroyBanner is called, but DestroyBanner clears it again, so the flag is
-        // true only once the new view exists and LoadAd has been called.
-        IsBannerBusy = true;
         if (bannerView != null)
         {
             // The old view is destroyed and replaced rather than reloaded, so its handlers go with
             // it and a fresh set is bound below.
             DestroyBanner();
         }
+        // Set after DestroyBanner, which clears it, so the flag stays true while the new view loads.
+        IsBannerBusy = true;
         //创建横幅类
         bannerView = new BannerView(BannerID, AdSize.SmartBanner, BannerPosition);
 
@@ -159,13 +158,12 @@ public class GoogleAds : MonoBehaviour
         {
             return;
         }
-        IsInterstitialBusy = true;
         if (interstitial != null)
         {
-            // DestroyInterstitial resets both flags, so Busy is raised again only through the
-            // assignment above, which runs first.
+            // DestroyInterstitial resets both flags, so Busy is raised only after it, below.
             DestroyInterstitial();
         }
+        IsInterstitialBusy = true;
         //创建插页广告类
         interstitial = new InterstitialAd(InterstitialID);
 
@@ -191,11 +189,11 @@ public class GoogleAds : MonoBehaviour
         {
             return;
         }
-        IsNativeExpressBusy = true;
         if (nativeExpressAdView != null)
         {
             DestroyNativeExpressAdView();
         }
+        IsNativeExpressBusy = true;
         //创建原生广告类
         nativeExpressAdView = new NativeExpressAdView(NativeExpressAdID, new AdSize(320, 150), NativeExpressShowPosition);
 
@@ -236,8 +234,7 @@ public class GoogleAds : MonoBehaviour
     /// </summary>
     public void ShowInterstitial()
     {
-        // Throws if RequestInterstitial has never run, because interstitial is still null then.
-        if (interstitial.IsLoaded())
+        if (interstitial != null && interstitial.IsLoaded())
         {
             interstitial.Show();
         }
@@ -275,6 +272,10 @@ public class GoogleAds : MonoBehaviour
     /// </summary>
     public void ShowNativeExpressAdView()
     {
+        if (nativeExpressAdView == null)
+        {
+            return;
+        }
         nativeExpressAdView.Show();
     }
     #endregion
@@ -285,9 +286,12 @@ public class GoogleAds : MonoBehaviour
     /// </summary>
     public void DestroyBanner()
     {
-        // Requires a prior RequestBanner; bannerView is not set to null afterwards, so ShowBanner
-        // and HideBanner still reach the destroyed view.
+        if (bannerView == null)
+        {
+            return;
+        }
         bannerView.Destroy();
+        bannerView = null;
         IsBannerCanUse = false;
         IsBannerBusy = false;
     }
@@ -297,7 +301,12 @@ public class GoogleAds : MonoBehaviour
     /// </summary>
     public void DestroyInterstitial()
     {
+        if (interstitial == null)
+        {
+            return;
+        }
         interstitial.Destroy();
+        interstitial = null;
         IsInterstitialBusy = false;
         IsInterstitialCanUse = false;
     }
@@ -307,7 +316,12 @@ public class GoogleAds : MonoBehaviour
     /// </summary>
     public void DestroyNativeExpressAdView()
     {
+        if (nativeExpressAdView == null)
+        {
+            return;
+        }
         nativeExpressAdView.Destroy();
+        nativeExpressAdView = null;
         IsNativeExpressCanUse = false;
         IsNativeExpressBusy = false;
     }

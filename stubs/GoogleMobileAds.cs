@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads Unity plug-in (GoogleMobileAds.Api): no ad service is reached. Every
-// request is filled at once, unless a test sets MobileAds.NoFill, and each ad shown prints one line.
+// request is filled at once, unless a test sets MobileAds.NoFill or NoAnswer, and each ad shown prints one line.
 using System;
 
 #pragma warning disable CS0067 // OnAdLeavingApplication: nobody leaves the game for a stand-in ad.
@@ -12,11 +12,17 @@ namespace GoogleMobileAds.Api
         /// </summary>
         public static bool NoFill;
 
+        /// <summary>
+        /// While true, requests stay in flight and get no answer, as on a slow network. Only tests set it.
+        /// </summary>
+        public static bool NoAnswer;
+
         public static void Initialize(string appId) => Console.WriteLine("Google Mobile Ads initialised");
 
         internal static void Reset()
         {
             NoFill = false;
+            NoAnswer = false;
             RewardBasedVideoAd.instance = null;
         }
     }
@@ -74,6 +80,10 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
+            if (MobileAds.NoAnswer)
+            {
+                return;
+            }
             loaded = !MobileAds.NoFill;
             if (loaded)
             {

@@ -105,8 +105,23 @@ public class AdsTests : IDisposable
     }
 
     [Fact]
+    public void ReloadIsNotAskedForAgainWhileTheNewAdLoads()
+    {
+        Frame();
+        MobileAds.NoAnswer = true;
+        scene.Google.RequestBanner();
+        scene.Google.RequestInterstitial();
+        scene.Google.RequestNativeExpressAdView();
+
+        Assert.True(scene.Google.IsBannerBusy);
+        Assert.True(scene.Google.IsInterstitialBusy);
+        Assert.True(scene.Google.IsNativeExpressBusy);
+    }
+
+    [Fact]
     public void NativeAdIsShownDestroyedAndLoadedAgain()
     {
+        scene.Google.ShowNativeExpressAdView();
         Frame();
         Assert.True(scene.Google.IsNativeExpressCanUse);
         Assert.DoesNotContain(" shown", Shown());
