@@ -199,7 +199,7 @@ public class GoogleAds : MonoBehaviour
 
         //绑定事件
         nativeExpressAdView.OnAdLoaded += HandleNativeExpressAdLoaded;
-        nativeExpressAdView.OnAdFailedToLoad += HandleNativeExpresseAdFailedToLoad;
+        nativeExpressAdView.OnAdFailedToLoad += HandleNativeExpressAdFailedToLoad;
         nativeExpressAdView.OnAdOpening += HandleNativeExpressAdOpened;
         nativeExpressAdView.OnAdClosed += HandleNativeExpressAdClosed;
         nativeExpressAdView.OnAdLeavingApplication += HandleNativeExpressAdLeftApplication;
@@ -524,7 +524,7 @@ public class GoogleAds : MonoBehaviour
     /// </summary>
     /// <param name="sender"></param>
     /// <param name="args"></param>
-    public void HandleNativeExpresseAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
+    public void HandleNativeExpressAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
         IsNativeExpressCanUse = false;
         IsNativeExpressBusy = false;
