@@ -650,10 +650,8 @@ public class GoogleAds : MonoBehaviour
         // grants one reward.
         IsRewardBasedVideoCanUse = false;
         IsRewardBasedVideoBusy = false;
-        string type = args.Type;
-        double amount = args.Amount;
         print(
-            "HandleRewardBasedVideoRewarded event received for " + amount + " " + type);
+            "HandleRewardBasedVideoRewarded event received for " + args.Amount + " " + args.Type);
         //给与谷歌广告奖励
         ManagerAds.Instance.GetReward();
     }
