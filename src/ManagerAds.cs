@@ -175,8 +175,7 @@ public class ManagerAds : MonoBehaviour
         //2unity广告
         if (unityAds.IsReadyInterstitial())
         {
-            // Despite its name, this call shows the Unity ad at once.
-            unityAds.RequestInterstitial();
+            unityAds.ShowInterstitial();
             return;
         }
         //3Chartboost广告
@@ -209,7 +208,7 @@ public class ManagerAds : MonoBehaviour
         {
             // Shows the Unity rewarded video; the coins are granted in UnityAds only when the
             // result is Finished.
-            unityAds.RequestRewardBasedVideo();
+            unityAds.ShowRewardBasedVideo();
             return;
         }
         //3Chartboost广告

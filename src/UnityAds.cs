@@ -89,9 +89,9 @@ public class UnityAds : MonoBehaviour
         return Advertisement.isInitialized;
     }
     /// <summary>
-    /// 请求插页
+    /// 显示插页广告
     /// </summary>
-    public void RequestInterstitial()
+    public void ShowInterstitial()
     {
         var options = new ShowOptions { resultCallback = HandleShowInterstitialResult };
         // Showing with no placement uses the default placement, the same one IsReadyInterstitial
@@ -99,9 +99,9 @@ public class UnityAds : MonoBehaviour
         Advertisement.Show(options);
     }
     /// <summary>
-    /// 请求激励广告
+    /// 显示激励广告
     /// </summary>
-    public void RequestRewardBasedVideo()
+    public void ShowRewardBasedVideo()
     {
         var options = new ShowOptions { resultCallback = HandleShowRewardBasedVideoResult };
         Advertisement.Show(placementId, options);
